@@ -101,7 +101,7 @@ public class Activator : MonoBehaviour {
 			arcD4.arcSwitch(true);
 			arcD5.arcSwitch(true);
 			arcD6.arcSwitch(true);
-			// Entry, whether on or off, densifies this gate from 64x32 to 84x42 points, so 7056
+			// Entry, whether on or off, densifies this gate from 64x32 to 84x42 points, so 3528
 			// instead of 2048 particles.
 			current = active; //Colour: Yellow.
             resRequire = 84; //More points around a circle.
