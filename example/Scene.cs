@@ -175,7 +175,7 @@ public class Scene {
         LineRenderer line = (LineRenderer)wall.renderer;
         s.AppendLine("wall arc: " + line.positionCount + " points, from " + line.GetPosition(0) + " to " + line.GetPosition(line.positionCount - 1));
         ParticleSystem.Particle[] r = Particles(ring);
-        s.AppendLine("ring: " + r.Length + " particles, radius " + Mathf.Sqrt(r[0].position.x * r[0].position.x + r[0].position.z * r[0].position.z).ToString("F2"));
+        s.AppendLine("ring: " + r.Length + " particles" + (r.Length > 0 ? ", radius " + Mathf.Sqrt(r[0].position.x * r[0].position.x + r[0].position.z * r[0].position.z).ToString("F2") : ""));
         s.AppendLine("buttons: " + string.Join(", ", new[] { enter, info, leave }.Select(b => b.guiTexture.texture.name)));
         s.AppendLine("info shown: " + infoTexture.enabled + ", presentation shown: " + presTexture.enabled);
         s.AppendLine("mouse look: " + player.GetComponent<MouseLook>().enabled + ", motor: " + player.GetComponent<CharacterMotor>().enabled);
