@@ -17,9 +17,6 @@ public class Activator : MonoBehaviour {
     private int resCurrent = 64; //Current 'resolution' (points along each circular ring).
     private int divRequire = 32; //Desired number of 'divisions' (rings along the upper height).
     private int divCurrent = 32; //Current number of 'divisions' (rings along the upper height).
-	/// <summary>
-	/// Not read anywhere here; the opposite gate is reset with a literal 16 in OnTriggerEnter.
-	/// </summary>
 	private int divOpposite = 16; //The number of divisions of the scanner when the arm exits - consistent throughout!
 	private float radius1 = 0.45f; //Radius at the base of the rings.
 	private float radius2 = 4.2f; //The Radius/width between the two rings.
@@ -110,7 +107,7 @@ public class Activator : MonoBehaviour {
             // earlier 84x42 boost.
             opposite.setColour(neutral); // Change colour of 'opposite'
             opposite.setDensityH(64); //Reset the horizontal denisity to 64.
-            opposite.setDensityV(16); //Reset the vertical denisity to 16.
+            opposite.setDensityV(divOpposite); //Reset the vertical denisity to 16.
         } else if (activeOff && col.gameObject.tag == "Player") {
             arm.animation.enabled = false; //Cease Arm Animations.
             arm.audio.enabled = false;
@@ -137,7 +134,7 @@ public class Activator : MonoBehaviour {
             divRequire = 42; //More rings up the cone.
             opposite.setColour(neutral); //Change colour of 'oppoosite'.
             opposite.setDensityH(64); //Reset the horizontal denisity to 64.
-            opposite.setDensityV(16); //Reset the vertical denisity to 16.
+            opposite.setDensityV(divOpposite); //Reset the vertical denisity to 16.
         }       
     }
     
