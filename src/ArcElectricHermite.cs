@@ -25,7 +25,7 @@ public class ArcElectricHermite : MonoBehaviour {
 
     private int loop = 1;
 
-    //Phase 1 - Generate segments between points.
+    //Generate segments between points.
     void Start () {
         pntsControl = new List<Transform>();
         pntsSegments = new List<Vector3>();
