@@ -101,7 +101,7 @@ public class ArcElectricHermite : MonoBehaviour {
         for (j = 0; j < pntsSegments.Count; j++) {
             if (j==0 || j == pntsSegments.Count-1) {
                 // The two end vertices get no jitter so the arc stays pinned to head and tail.
-                newJitter = new Vector3(0,0,0);
+                newJitter = Vector3.zero;
             } else {
                 newJitter = Random.insideUnitSphere * jitter;
             }

@@ -103,7 +103,7 @@ public class HermitePrileTia : MonoBehaviour {
         for (j = 0; j < pntsSegments.Count; j++) {
             //Edge cases for jitter.
             if (j==0 || j == pntsSegments.Count-1) {
-                newJitter = new Vector3(0,0,0);
+                newJitter = Vector3.zero;
             } else {
                 newJitter = Random.insideUnitSphere * jitter;
             }
